@@ -116,7 +116,8 @@ namespace Example
             {
                 scene = Host.SceneName;
                 Console.WriteLine($"== {scene} ==");
-                shown = Host.Objects.ToDictionary(go => go, go => go.activeSelf);
+                // Instantiated copies come and go; the scene's own objects are followed.
+                shown = Host.Objects.Where(go => !go.name.EndsWith("(Clone)")).ToDictionary(go => go, go => go.activeSelf);
                 texts.Clear();
                 fresh = true;
                 return;
