@@ -27,10 +27,12 @@ public class GameManager : MonoBehaviour
         if (isWin)
         {
             // Rewards come from the level that was played.
-            CoinsAndCrystals.AddCoins(LevelManager.LevelCoins(), false);
-            CoinsAndCrystals.AddCrystals(LevelManager.LevelCrystal(), false);
+            int coins = LevelManager.LevelCoins();
+            int crystals = LevelManager.LevelCrystal();
+            CoinsAndCrystals.AddCoins(coins, false);
+            CoinsAndCrystals.AddCrystals(crystals, false);
             PlayerPrefs.SetInt("CurrentLevel", PlayerPrefs.GetInt("CurrentLevel") + 1);
-            Debug.Log("Victory! +" + LevelManager.LevelCoins() + " coins, +" + LevelManager.LevelCrystal() + " crystals");
+            Debug.Log("Victory! +" + coins + " coins, +" + crystals + " crystals");
         }
         else
         {

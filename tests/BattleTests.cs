@@ -71,6 +71,7 @@ public class BattleTests : Play
         }
         UnitController winner = enemy != null ? enemy : player;
         GameObject loser = (enemy != null ? player : enemy).gameObject;
+        Assert.Equal(2, loser.GetComponent<Animator>().GetInteger("AnimStatus"));
         float winnerZ = winner.transform.position.z;
         Host.Run(1.9f);
         Assert.True(loser != null);

@@ -179,7 +179,9 @@ public class MenuTests : Play
         Do("SelectedUnitButtons3", "Click");
         Do("DisabledUnitsButtons1", "Click");
         Do("UnitsUpgrade", "SelectOrCloseUnit");
+        Assert.True(Find("ApgradeAnimator").GetComponent<Animator>().GetBool("Enabled"));
         Do("SelectedUnitButtons0", "Click");
+        Assert.False(Find("ApgradeAnimator").GetComponent<Animator>().GetBool("Enabled"));
 
         Assert.Equal(new[] { "Archer", "Swordsman", "Spearman", "Dragon" }, Enumerable.Range(0, 4).Select(i => Save("SelectedUnits").Read<string>($"Selected_{i}")));
         Assert.Equal("Dragon", Find("SelectedUnitButtons3").GetComponent<UnitButton>().ThisUnit.UnitName);

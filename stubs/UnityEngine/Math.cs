@@ -133,7 +133,5 @@ namespace UnityEngine
 
         // The max is excluded.
         public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
-
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
     }
 }

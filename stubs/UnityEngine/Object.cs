@@ -131,12 +131,8 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             T found = GetComponent<T>();
-            foreach (Transform child in transform.children.Where(c => c.gameObject.activeInHierarchy))
+            foreach (Transform child in transform.children.Where(c => found == null && c.gameObject.activeInHierarchy))
             {
-                if (found != null)
-                {
-                    break;
-                }
                 found = child.GetComponentInChildren<T>();
             }
             return found;
