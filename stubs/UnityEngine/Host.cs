@@ -174,9 +174,12 @@ namespace UnityEngine
                 b.awake = true;
                 Call(b, "Awake");
             }
-            foreach (Transform child in children ? go.transform.children.ToList() : new List<Transform>())
+            if (children)
             {
-                Wake(child.gameObject, true);
+                foreach (Transform child in go.transform.children.ToList())
+                {
+                    Wake(child.gameObject, true);
+                }
             }
         }
 
