@@ -49,12 +49,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToList())
             {
-                Transform root = go.transform;
-                while (root.parent != null)
-                {
-                    root = root.parent;
-                }
-                if (!root.gameObject.kept)
+                if (!go.transform.root.gameObject.kept)
                 {
                     DestroyNow(go);
                 }

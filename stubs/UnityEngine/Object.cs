@@ -60,12 +60,8 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            Transform root = target is GameObject go ? go.transform : ((Component)target).transform;
-            while (root.parent != null)
-            {
-                root = root.parent;
-            }
-            root.gameObject.kept = true;
+            Transform transform = target is GameObject go ? go.transform : ((Component)target).transform;
+            transform.root.gameObject.kept = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -187,6 +183,8 @@ namespace UnityEngine
         }
 
         public Vector3 forward => rotation * new Vector3(0, 0, 1);
+
+        public Transform root => parent == null ? this : parent.root;
 
         // Keeps the world position and rotation, as Unity does.
         public void SetParent(Transform newParent)
