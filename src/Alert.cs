@@ -29,6 +29,7 @@ public class Alert : MonoBehaviour
     {
         animator.SetTrigger("Hide");
         animator.SetBool("IsOpened", false);
+        isOpened = false;
 
         TutorialManager.current.CheckOnShow(7);
     }

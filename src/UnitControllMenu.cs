@@ -76,7 +76,7 @@ public class UnitControllMenu : MonoBehaviour
                 {
                     this.transform.SetParent(parent);
                 }
-                this.transform.localPosition = new Vector2(0, parent.position.y - 245);
+                this.transform.localPosition = new Vector2(0, -245);
             }
             else
             {

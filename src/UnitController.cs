@@ -250,7 +250,11 @@ public class UnitController : MonoBehaviour
 
     public void Damage()
     {
-        enemy_UC.TakeDamage(attackPower);
+        // Another unit may have killed the target since this hit was scheduled.
+        if (enemy_UC != null && enemy_UC.healthPower > 0)
+        {
+            enemy_UC.TakeDamage(attackPower);
+        }
     }
 
     public void TakeDamage(int damage)
@@ -274,6 +278,9 @@ public class UnitController : MonoBehaviour
         // Layer 0 is the Default layer; moving the unit there changes which layer-based checks and
         // rendering rules apply to it.
         gameObject.layer = 0;
+
+        // The body stays for 2 seconds; untagged, no unit takes it for an enemy.
+        gameObject.tag = "Untagged";
 
        
         anim.SetInteger(animStatus, isDie);

@@ -271,8 +271,9 @@ public class UnitsUpgrade : MonoBehaviour
         {
             QuickSaveReader unitsReader = QuickSaveReader.Create("Units", SaveSettings.GetSaveSettings());
             UnitSave unitSave = unitsReader.Read<UnitSave>($"{CurrentUnitButton.ThisUnit.UnitSprite.name}");
-            // For example, 3 cards toward a threshold of 2 become 1 card toward 4.
-            unitSave.CardCount -= unitSave.CardCountMax;
+            // For example, 3 cards toward a threshold of 2 become 1 card toward 4; fewer cards are
+            // all spent, and the count stays at 0.
+            unitSave.CardCount = Mathf.Max(0, unitSave.CardCount - unitSave.CardCountMax);
             unitSave.CardCountMax *= 2;
             // Rounded up: damage 10 with a coefficient of 0.25 gains 3 and becomes 13.
             unitSave.Damage += Mathf.CeilToInt(unitSave.Damage * UpgradeDamage_COEF);

@@ -72,7 +72,9 @@ public class BattleTests : Play
         UnitController winner = enemy != null ? enemy : player;
         GameObject loser = (enemy != null ? player : enemy).gameObject;
         Assert.Equal(2, loser.GetComponent<Animator>().GetInteger("AnimStatus"));
+        // The dying body is no longer an enemy: the winner takes one step from where it fought.
         float winnerZ = winner.transform.position.z;
+        Assert.InRange(winnerZ - (enemy != null ? enemyZ : playerZ), -0.2f, 0.2f);
         Host.Run(1.9f);
         Assert.True(loser != null);
         Host.Run(0.2f);

@@ -142,7 +142,7 @@ public class MenuTests : Play
         Assert.Equal("You don't have enough coins!", Text("textMessageComponent"));
 
         UnitSave swordsman = Save("Units").Read<UnitSave>("Swordsman");
-        Assert.Equal((4, 40, 208), (swordsman.Level, swordsman.Damage, swordsman.Heart));
+        Assert.Equal((4, 40, 208, 0), (swordsman.Level, swordsman.Damage, swordsman.Heart, swordsman.CardCount));
         Assert.Equal("Level 4", Text("DisabledUnitsButtons0.TextLevel"));
         Assert.Equal("Level 4", Text("SelectedUnitButtons0.TextLevel"));
         Assert.Equal("338", Text("UpgradePriceText"));
@@ -210,6 +210,9 @@ public class MenuTests : Play
     {
         Launch();
         Assert.True(Find("popUps0").activeSelf);
+        Do("MenuNavigationButtons", "ButtonShop");
+        Do("ShopController", "MythicalChestButton", "600");
+        Do("Alert", "HideAlert");
         Do("TutorialManager", "ShowNextPopUp");
         Do("TutorialManager", "ShowNextPopUp");
         Do("TutorialManager", "ShowNextPopUp");
@@ -221,6 +224,13 @@ public class MenuTests : Play
         Do("UnitsUpgrade", "SelectOrCloseUnit");
         Assert.False(Find("canvas").activeSelf);
         Assert.DoesNotContain(Enumerable.Range(0, 14), i => Find("popUps" + i).activeSelf);
+
+        // Step 7 shows once the next alert is closed, not when it opens.
+        Do("MenuNavigationButtons", "ButtonShop");
+        Do("ShopController", "MythicalChestButton", "600");
+        Assert.False(Find("popUps7").activeSelf);
+        Do("Alert", "HideAlert");
+        Assert.True(Find("popUps7").activeSelf);
     }
 
     [Fact]

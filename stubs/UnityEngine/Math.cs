@@ -123,6 +123,8 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public static class Random
