@@ -60,7 +60,8 @@ public class UnitsUpgrade : MonoBehaviour
         }
 
         UnitsPrepation();
-        DeleteUnit("Grunt");
+        // Clears the save of a unit the table no longer holds; a listed unit keeps its save.
+        if (!System.Array.Exists(AllUnitsInfo.UnitsInfo, unitInfo => unitInfo.UnitSprite.name == "Grunt")) DeleteUnit("Grunt");
     } 
 
     public void DeleteUnit(string UnitName)
