@@ -34,8 +34,8 @@ public class CoinsAndCrystals : MonoBehaviour
     {
         var writer = CI.QuickSave.QuickSaveWriter.Create("Player", SaveSettings.GetSaveSettings());
 
-        long el = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Coins") + count;
-        writer.Write("Coins", el);
+        long coins = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Coins") + count;
+        writer.Write("Coins", coins);
         writer.Commit();
         if (needUpdateText)
         {
@@ -47,8 +47,8 @@ public class CoinsAndCrystals : MonoBehaviour
     {
         var writer = CI.QuickSave.QuickSaveWriter.Create("Player", SaveSettings.GetSaveSettings());
 
-        long el = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Crystals") + count;
-        writer.Write("Crystals", el);
+        long crystals = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Crystals") + count;
+        writer.Write("Crystals", crystals);
         writer.Commit();
 
         if (needUpdateText)
@@ -61,14 +61,14 @@ public class CoinsAndCrystals : MonoBehaviour
     {
         var writer = CI.QuickSave.QuickSaveWriter.Create("Player", SaveSettings.GetSaveSettings());
 
-        long el = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Coins");
-        if (el < price)
+        long coins = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Coins");
+        if (coins < price)
         {
             return false;
         }
 
-        el -= price;
-        writer.Write("Coins", el);
+        coins -= price;
+        writer.Write("Coins", coins);
         writer.Commit();
         UpdateTexts();
 
@@ -79,14 +79,14 @@ public class CoinsAndCrystals : MonoBehaviour
     {
         var writer = CI.QuickSave.QuickSaveWriter.Create("Player", SaveSettings.GetSaveSettings());
 
-        long el = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Crystals");
-        if (el < price)
+        long crystals = CI.QuickSave.QuickSaveReader.Create("Player", SaveSettings.GetSaveSettings()).Read<long>("Crystals");
+        if (crystals < price)
         {
             return false;
         }
 
-        el -= price;
-        writer.Write("Crystals", el);
+        crystals -= price;
+        writer.Write("Crystals", crystals);
         writer.Commit();
         UpdateTexts();
 

@@ -22,7 +22,7 @@ public class LevelManager : MonoBehaviour
     public int[] SelectCardForBOT()
     {
         // Default pair, returned unchanged when Level matches no band: 0 or below, or above 3500.
-        int[] checkNumber = new int[2] { 1, 2};
+        int[] levelRange = new int[2] { 1, 2};
 
         // currentLevel меняется в зависимсоти сколько уровней игрок прошел
         switch (Level)
@@ -31,228 +31,228 @@ public class LevelManager : MonoBehaviour
             // Bands are inclusive on both ends and do not overlap, so at most one case matches;
             // when editing, keep each upper bound one below the next lower bound.
             case int n when (n >= 1 && n <= 5):
-                checkNumber = new int[2] { 1, 8 };
+                levelRange = new int[2] { 1, 8 };
                 break;
 
             case int n when (n >= 6 && n <= 10):
-                checkNumber = new int[2] { 1, 10 };
+                levelRange = new int[2] { 1, 10 };
                 break;
 
             case int n when (n >= 11 && n <= 25):
-                checkNumber = new int[2] { 3, 11 };
+                levelRange = new int[2] { 3, 11 };
                 break;
 
             case int n when (n >= 26 && n <= 45):
-                checkNumber = new int[2] { 4, 12 };
+                levelRange = new int[2] { 4, 12 };
                 break;
 
             case int n when (n >= 46 && n <= 65):
                 // The pair is not monotonic with level: this band's lower value drops from 4 to 3,
                 // and several later bands also drop, so nothing should assume the bounds only
                 // grow.
-                checkNumber = new int[2] { 3, 15 };
+                levelRange = new int[2] { 3, 15 };
                 break;
 
             case int n when (n >= 66 && n <= 85):
-                checkNumber = new int[2] { 6, 15 };
+                levelRange = new int[2] { 6, 15 };
                 break;
 
             case int n when (n >= 86 && n <= 105):
-                checkNumber = new int[2] { 4, 17 };
+                levelRange = new int[2] { 4, 17 };
                 break;
 
             case int n when (n >= 106 && n <= 130):
-                checkNumber = new int[2] { 7, 20 };
+                levelRange = new int[2] { 7, 20 };
                 break;
 
             case int n when (n >= 131 && n <= 155):
-                checkNumber = new int[2] { 7, 21 };
+                levelRange = new int[2] { 7, 21 };
                 break;
 
             case int n when (n >= 156 && n <= 180):
-                checkNumber = new int[2] { 9, 24 };
+                levelRange = new int[2] { 9, 24 };
                 break;
 
             case int n when (n >= 181 && n <= 205):
-                checkNumber = new int[2] { 11, 25 };
+                levelRange = new int[2] { 11, 25 };
                 break;
 
             case int n when (n >= 206 && n <= 235):
-                checkNumber = new int[2] { 12, 27 };
+                levelRange = new int[2] { 12, 27 };
                 break;
 
             case int n when (n >= 236 && n <= 265):
-                checkNumber = new int[2] { 11, 28 };
+                levelRange = new int[2] { 11, 28 };
                 break;
 
             case int n when (n >= 266 && n <= 300):
-                checkNumber = new int[2] { 15, 29 };
+                levelRange = new int[2] { 15, 29 };
                 break;
 
             case int n when (n >= 301 && n <= 335):
-                checkNumber = new int[2] { 16, 31 };
+                levelRange = new int[2] { 16, 31 };
                 break;
 
             case int n when (n >= 336 && n <= 365):
-                checkNumber = new int[2] { 17, 32 };
+                levelRange = new int[2] { 17, 32 };
                 break;
 
             case int n when (n >= 366 && n <= 400):
-                checkNumber = new int[2] { 18, 35 };
+                levelRange = new int[2] { 18, 35 };
                 break;
 
             case int n when (n >= 401 && n <= 435):
-                checkNumber = new int[2] { 17, 36 };
+                levelRange = new int[2] { 17, 36 };
                 break;
 
             case int n when (n >= 436 && n <= 470):
-                checkNumber = new int[2] { 10, 37 };
+                levelRange = new int[2] { 10, 37 };
                 break;
 
             case int n when (n >= 471 && n <= 500):
-                checkNumber = new int[2] { 19, 38 };
+                levelRange = new int[2] { 19, 38 };
                 break;
 
             case int n when (n >= 501 && n <= 550):
-                checkNumber = new int[2] { 22, 39 };
+                levelRange = new int[2] { 22, 39 };
                 break;
 
             // This band ends at 601 and the next starts at 602, unlike the round boundaries around
             // it; levels 551–601 get {25, 40}.
             case int n when (n >= 551 && n <= 601):
-                checkNumber = new int[2] { 25, 40 };
+                levelRange = new int[2] { 25, 40 };
                 break;
 
             case int n when (n >= 602 && n <= 650):
-                checkNumber = new int[2] { 27, 41 };
+                levelRange = new int[2] { 27, 41 };
                 break;
 
             case int n when (n >= 651 && n <= 700):
-                checkNumber = new int[2] { 28, 42 };
+                levelRange = new int[2] { 28, 42 };
                 break;
 
             case int n when (n >= 701 && n <= 750):
-                checkNumber = new int[2] { 29, 43 };
+                levelRange = new int[2] { 29, 43 };
                 break;
 
             case int n when (n >= 751 && n <= 800):
-                checkNumber = new int[2] { 30, 44 };
+                levelRange = new int[2] { 30, 44 };
                 break;
 
             // This band and the ones after it are 100 levels wide, where the earlier ones are
             // 20–50 wide.
             case int n when (n >= 801 && n <= 900):
-                checkNumber = new int[2] { 35, 44 };
+                levelRange = new int[2] { 35, 44 };
                 break;
 
             case int n when (n >= 901 && n <= 1000):
-                checkNumber = new int[2] { 31, 45 };
+                levelRange = new int[2] { 31, 45 };
                 break;
 
             case int n when (n >= 1001 && n <= 1100):
-                checkNumber = new int[2] { 35, 45 };
+                levelRange = new int[2] { 35, 45 };
                 break;
 
             case int n when (n >= 1101 && n <= 1200):
-                checkNumber = new int[2] { 32, 46 };
+                levelRange = new int[2] { 32, 46 };
                 break;
 
             case int n when (n >= 1201 && n <= 1300):
-                checkNumber = new int[2] { 37, 46 };
+                levelRange = new int[2] { 37, 46 };
                 break;
 
             case int n when (n >= 1301 && n <= 1400):
-                checkNumber = new int[2] { 33, 47 };
+                levelRange = new int[2] { 33, 47 };
                 break;
 
             case int n when (n >= 1401 && n <= 1500):
-                checkNumber = new int[2] { 38, 47 };
+                levelRange = new int[2] { 38, 47 };
                 break;
 
             case int n when (n >= 1501 && n <= 1600):
-                checkNumber = new int[2] { 32, 48 };
+                levelRange = new int[2] { 32, 48 };
                 break;
 
             case int n when (n >= 1601 && n <= 1700):
-                checkNumber = new int[2] { 39, 48 };
+                levelRange = new int[2] { 39, 48 };
                 break;
 
             case int n when (n >= 1701 && n <= 1800):
-                checkNumber = new int[2] { 37, 49 };
+                levelRange = new int[2] { 37, 49 };
                 break;
 
             case int n when (n >= 1801 && n <= 1900):
-                checkNumber = new int[2] { 40, 50 };
+                levelRange = new int[2] { 40, 50 };
                 break;
 
             case int n when (n >= 1901 && n <= 2000):
-                checkNumber = new int[2] { 35, 51 };
+                levelRange = new int[2] { 35, 51 };
                 break;
 
             case int n when (n >= 2001 && n <= 2100):
-                checkNumber = new int[2] { 42, 51 };
+                levelRange = new int[2] { 42, 51 };
                 break;
 
             case int n when (n >= 2101 && n <= 2200):
-                checkNumber = new int[2] { 36, 52 };
+                levelRange = new int[2] { 36, 52 };
                 break;
 
             case int n when (n >= 2201 && n <= 2300):
-                checkNumber = new int[2] { 43, 52 };
+                levelRange = new int[2] { 43, 52 };
                 break;
 
             case int n when (n >= 2301 && n <= 2400):
-                checkNumber = new int[2] { 37, 53 };
+                levelRange = new int[2] { 37, 53 };
                 break;
 
             case int n when (n >= 2401 && n <= 2500):
-                checkNumber = new int[2] { 44, 53 };
+                levelRange = new int[2] { 44, 53 };
                 break;
 
             case int n when (n >= 2501 && n <= 2600):
-                checkNumber = new int[2] { 40, 53 };
+                levelRange = new int[2] { 40, 53 };
                 break;
 
             case int n when (n >= 2601 && n <= 2700):
-                checkNumber = new int[2] { 41, 54 };
+                levelRange = new int[2] { 41, 54 };
                 break;
 
             case int n when (n >= 2701 && n <= 2800):
-                checkNumber = new int[2] { 44, 54 };
+                levelRange = new int[2] { 44, 54 };
                 break;
 
             case int n when (n >= 2801 && n <= 2900):
-                checkNumber = new int[2] { 39, 55 };
+                levelRange = new int[2] { 39, 55 };
                 break;
 
             case int n when (n >= 2901 && n <= 3000):
-                checkNumber = new int[2] { 45, 55 };
+                levelRange = new int[2] { 45, 55 };
                 break;
 
             case int n when (n >= 3001 && n <= 3100):
-                checkNumber = new int[2] { 46, 56 };
+                levelRange = new int[2] { 46, 56 };
                 break;
 
             case int n when (n >= 3101 && n <= 3200):
-                checkNumber = new int[2] { 47, 57 };
+                levelRange = new int[2] { 47, 57 };
                 break;
 
             case int n when (n >= 3201 && n <= 3300):
-                checkNumber = new int[2] { 48, 58 };
+                levelRange = new int[2] { 48, 58 };
                 break;
 
             case int n when (n >= 3301 && n <= 3400):
-                checkNumber = new int[2] { 44, 59 };
+                levelRange = new int[2] { 44, 59 };
                 break;
 
             case int n when (n >= 3401 && n <= 3500):
-                checkNumber = new int[2] { 50, 60 };
+                levelRange = new int[2] { 50, 60 };
                 break;
         }
 
         // The result is always a two-element array, either the default or a band's pair; the
         // caller decides how the two numbers are used.
-        return checkNumber;
+        return levelRange;
     }
 
     // Количество коинов за 1 уровень
@@ -322,67 +322,67 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public int LevelCrystal()
     {
-        int cristals = 0;
+        int crystals = 0;
 
         // Checked before the band chain because the first band starts at 2; removing this check
         // would make level 1 pay 0.
         if(Level == 1)
         {
-            cristals = 280;
-            return cristals;
+            crystals = 280;
+            return crystals;
         }
 
         if (Level >= 2 && Level <= 100)
         {
-            cristals = 30;
+            crystals = 30;
         }
         else if (Level >= 101 && Level <= 200)
         {
-            cristals = 39;
+            crystals = 39;
         }
         else if (Level >= 201 && Level <= 300)
         {
-            cristals = 51;
+            crystals = 51;
         }
         else if (Level >= 301 && Level <= 500)
         {
-            cristals = 66;
+            crystals = 66;
         }
         else if (Level >= 501 && Level <= 700)
         {
-            cristals = 86;
+            crystals = 86;
         }
         else if (Level >= 701 && Level <= 1000)
         {
-            cristals = 111;
+            crystals = 111;
         }
         else if (Level >= 1001 && Level <= 1200)
         {
-            cristals = 145;
+            crystals = 145;
         }
         else if (Level >= 1201 && Level <= 1500)
         {
-            cristals = 188;
+            crystals = 188;
         }
         else if (Level >= 1501 && Level <= 2000)
         {
-            cristals = 245;
+            crystals = 245;
         }
         else if (Level >= 2001 && Level <= 2500)
         {
-            cristals = 318;
+            crystals = 318;
         }
         else if (Level >= 2501 && Level <= 3000)
         {
-            cristals = 414;
+            crystals = 414;
         }
         else if (Level >= 3001)
         {
-            cristals = 538;
+            crystals = 538;
         }
 
         // Returns 0 for Level 0 or below.
-        return cristals;
+        return crystals;
     }
 
 }

@@ -45,13 +45,13 @@ public class MenuNavigationButtons : MonoBehaviour
 
     }
 
-    void CoinsAndCristalsToTop()
+    void CoinsAndCrystalsToTop()
     {
         // Moves the currency UI up while a full window is open; default positions are below.
         CoinsTransform.anchoredPosition = new Vector2(30, 485);
         CristalsTransform.anchoredPosition = new Vector2(300, 485);
     }
-    void CoinsAndCristalsToDefault()
+    void CoinsAndCrystalsToDefault()
     {
         CoinsTransform.anchoredPosition = new Vector2(30, 330);
         CristalsTransform.anchoredPosition = new Vector2(30, 230);
@@ -82,7 +82,7 @@ public class MenuNavigationButtons : MonoBehaviour
             SettingsWindow.SetActive(false);
         }
 
-        CoinsAndCristalsToDefault();
+        CoinsAndCrystalsToDefault();
         MainScreenWindow.SetActive(ShowStartScreen);
     }
 
@@ -100,14 +100,14 @@ public class MenuNavigationButtons : MonoBehaviour
     {
         DisableAllWindows(false);
         PlayerRatingWindow.SetActive(true);
-        CoinsAndCristalsToTop();
+        CoinsAndCrystalsToTop();
     }
 
     public void ButtonArmy()
     {
         DisableAllWindows(false);
         UnitsWindow.SetActive(true);
-        CoinsAndCristalsToTop();
+        CoinsAndCrystalsToTop();
 
 
         // Проверяем обучение игрока
@@ -122,21 +122,21 @@ public class MenuNavigationButtons : MonoBehaviour
     {
         DisableAllWindows(false);
         ShopWindow.SetActive(true);
-        CoinsAndCristalsToTop();
+        CoinsAndCrystalsToTop();
     }
 
     public void ButtonSettings()
     {
         DisableAllWindows(false);
         SettingsWindow.SetActive(true);
-        CoinsAndCristalsToTop();
+        CoinsAndCrystalsToTop();
     }
 
     public void ButtonFreeChest()
     {
         DisableAllWindows(false);
         FreeChestWindow.SetActive(true);
-        CoinsAndCristalsToTop();
+        CoinsAndCrystalsToTop();
     }
 
     // Кнопка запуска игры

@@ -36,25 +36,25 @@ public class SpawnController : MonoBehaviour
             unitCard.AddUnit();
 
             Destroy(unitCard.gameObject);
-            GameObject at = Instantiate(unitPrefab, pos, Quaternion.identity, userSpawnPoint);
+            GameObject spawnedUnit = Instantiate(unitPrefab, pos, Quaternion.identity, userSpawnPoint);
 
-            Instantiate(prefab_UnitCircle, at.transform.position, Quaternion.identity, at.transform);
+            Instantiate(prefab_UnitCircle, spawnedUnit.transform.position, Quaternion.identity, spawnedUnit.transform);
 
 
-            UnitController un = at.GetComponent<UnitController>();
-            at.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Sound");
+            UnitController uc = spawnedUnit.GetComponent<UnitController>();
+            spawnedUnit.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("Sound");
 
             // Player stats come from the QuickSave "Units" store, keyed by the sprite name; speed
             // comes from the info table below.
-            UnitSave readingUnit = CI.QuickSave.QuickSaveReader.Create("Units", SaveSettings.GetSaveSettings()).Read<UnitSave>(un.UnitSprite.name);
+            UnitSave readingUnit = CI.QuickSave.QuickSaveReader.Create("Units", SaveSettings.GetSaveSettings()).Read<UnitSave>(uc.UnitSprite.name);
             
             // Matches by sprite name; if no entry matches, LoadStatistic is never called and the
             // prefab keeps its serialized stats.
             for (int i = 0; i < GameManager.AllUnitsInfo.UnitsInfo.Length; i++)
             {
-                if (GameManager.AllUnitsInfo.UnitsInfo[i].UnitSprite.name == un.UnitSprite.name)
+                if (GameManager.AllUnitsInfo.UnitsInfo[i].UnitSprite.name == uc.UnitSprite.name)
                 {
-                    un.LoadStatistic(readingUnit.Heart, readingUnit.Damage, GameManager.AllUnitsInfo.UnitsInfo[i].Speed);
+                    uc.LoadStatistic(readingUnit.Heart, readingUnit.Damage, GameManager.AllUnitsInfo.UnitsInfo[i].Speed);
                     break;
                 }
             }
@@ -131,23 +131,23 @@ public class SpawnController : MonoBehaviour
     // Получение хп в зависимости от уровня
     int GetHeartByLevel(int start_heart, int unit_level)
     {
-        float getHeart = start_heart;
+        float heart = start_heart;
         for (int i = 0; i < unit_level; i++)
         {
             if(i > 0)
             {
-                getHeart += getHeart * 0.11f;
+                heart += heart * 0.11f;
 
                 if (i == unit_level - 1)
                 {
-                    return Mathf.RoundToInt(getHeart);
+                    return Mathf.RoundToInt(heart);
                 }
             }
             else
             {
                 if (i == unit_level - 1)
                 {
-                    return Mathf.RoundToInt(getHeart);
+                    return Mathf.RoundToInt(heart);
                 }
             }
         }
@@ -158,22 +158,22 @@ public class SpawnController : MonoBehaviour
     // Получение урона в зависимости от уровня
     int GetDamageByLevel(int start_damage, int unit_level)
     {
-        float getDamage = start_damage;
+        float damage = start_damage;
         for (int i = 0; i < unit_level; i++)
         {
             if (i > 0)
             {
-                getDamage += getDamage * 0.1f;
+                damage += damage * 0.1f;
                 if (i == unit_level - 1)
                 {
-                    return Mathf.RoundToInt(getDamage);
+                    return Mathf.RoundToInt(damage);
                 }
             }
             else
             {
                 if (i == unit_level - 1)
                 {
-                    return Mathf.RoundToInt(getDamage);
+                    return Mathf.RoundToInt(damage);
                 }
             }
         }

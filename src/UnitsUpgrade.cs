@@ -59,7 +59,7 @@ public class UnitsUpgrade : MonoBehaviour
             DisabledUnitsButtons[i].UnitsUpgrade = this;
         }
 
-        UnitsPrepation();
+        UnitsPreparation();
         // Clears the save of a unit the table no longer holds; a listed unit keeps its save.
         if (!System.Array.Exists(AllUnitsInfo.UnitsInfo, unitInfo => unitInfo.UnitSprite.name == "Grunt")) DeleteUnit("Grunt");
     } 
@@ -92,10 +92,10 @@ public class UnitsUpgrade : MonoBehaviour
                writer.Write(AllUnitsInfo.UnitsInfo[i].UnitSprite.name, unitSave);
                writer.Commit();
 
-               // UnitsPrepation appends to UnitsButtons, so the list must be emptied first or
+               // UnitsPreparation appends to UnitsButtons, so the list must be emptied first or
                // every button would be listed twice.
                UnitsButtons.Clear();
-               UnitsPrepation();
+               UnitsPreparation();
                return AllUnitsInfo.UnitsInfo[i].UnitSprite.name;
            }
         }
@@ -107,7 +107,7 @@ public class UnitsUpgrade : MonoBehaviour
     /// Seeds the saves on first launch, then fills the roster and lineup buttons from the "Units"
     /// and "SelectedUnits" files.
     /// </summary>
-    private void UnitsPrepation()
+    private void UnitsPreparation()
     {
         QuickSaveWriter writer = QuickSaveWriter.Create("Units", SaveSettings.GetSaveSettings());
         QuickSaveWriter selectedUnitsWriter = QuickSaveWriter.Create("SelectedUnits", SaveSettings.GetSaveSettings());
