@@ -7,13 +7,11 @@ public class SaveSettings
      /// </summary>
      public static QuickSaveSettings GetSaveSettings()
      {
-            QuickSaveSettings saveSettings = new QuickSaveSettings
+            return new QuickSaveSettings
             {
                 SecurityMode = SecurityMode.Aes,
                 Password = "SAVE_PASSWORD_PLACEHOLDER",
                 CompressionMode = CompressionMode.Gzip
             };
-
-            return saveSettings;
      }
 }

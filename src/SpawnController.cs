@@ -119,7 +119,7 @@ public class SpawnController : MonoBehaviour
 
         // Random.Range with ints excludes the max, so the index is 0 or 1, one of the two lane
         // positions.
-        spawnedUnit.transform.position = spawnedPos[Random.Range(0, 2)];
+        spawnedUnit.transform.position = spawnedPos[Random.Range(0, spawnedPos.Length)];
         uc.StartMoveUnit();
 
         

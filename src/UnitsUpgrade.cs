@@ -149,9 +149,9 @@ public class UnitsUpgrade : MonoBehaviour
             DisabledUnitsButtons[i].gameObject.SetActive(true);
             // A unit is owned only if it has an entry in "Units"; otherwise its button shows as
             // locked with its crystal price.
-            if (reader.Exists($"{AllUnitsInfo.UnitsInfo[i].UnitSprite.name}"))
+            if (reader.Exists(AllUnitsInfo.UnitsInfo[i].UnitSprite.name))
             {
-               UnitSave unitSave = reader.Read<UnitSave>($"{AllUnitsInfo.UnitsInfo[i].UnitSprite.name}");
+               UnitSave unitSave = reader.Read<UnitSave>(AllUnitsInfo.UnitsInfo[i].UnitSprite.name);
                DisabledUnitsButtons[i].SetInfo(false, AllUnitsInfo.UnitsInfo[i].UnitSprite.name, unitSave.Level, AllUnitsInfo.UnitsInfo[i].UnitSprite, unitSave.CardCount, unitSave.CardCountMax);
                DisabledUnitsButtons[i].Speed = AllUnitsInfo.UnitsInfo[i].Speed;
                DisabledUnitsButtons[i].Time = AllUnitsInfo.UnitsInfo[i].Time;
@@ -232,7 +232,6 @@ public class UnitsUpgrade : MonoBehaviour
         if (isEmpty) return;
 
         var state = true;
-        bool isUnlocked = false;
 
         // A second click on the same button while the menu is open closes it.
         if (CurrentUnitButton == unitButton && ControllMenu.isOpened)
@@ -245,9 +244,7 @@ public class UnitsUpgrade : MonoBehaviour
             CurrentUnitButton = unitButton;
         }
 
-        isUnlocked = !(isLocked);
-
-        if (state == true) ControllMenu.Open(isUnlocked, isLocked, isSelectUnitBut, parent, CurrentUnitButton.Price);
+        if (state == true) ControllMenu.Open(!isLocked, isLocked, isSelectUnitBut, parent, CurrentUnitButton.Price);
     }
 
     /// <summary>
@@ -271,7 +268,7 @@ public class UnitsUpgrade : MonoBehaviour
         if (state)
         {
             QuickSaveReader unitsReader = QuickSaveReader.Create("Units", SaveSettings.GetSaveSettings());
-            UnitSave unitSave = unitsReader.Read<UnitSave>($"{CurrentUnitButton.ThisUnit.UnitSprite.name}");
+            UnitSave unitSave = unitsReader.Read<UnitSave>(CurrentUnitButton.ThisUnit.UnitSprite.name);
             // For example, 3 cards toward a threshold of 2 become 1 card toward 4; fewer cards are
             // all spent, and the count stays at 0.
             unitSave.CardCount = Mathf.Max(0, unitSave.CardCount - unitSave.CardCountMax);
@@ -281,10 +278,10 @@ public class UnitsUpgrade : MonoBehaviour
             unitSave.Heart += Mathf.CeilToInt(unitSave.Heart * UpgradeHeart_COEF);
             unitSave.Level++;
             QuickSaveWriter unitsWriter = QuickSaveWriter.Create("Units", SaveSettings.GetSaveSettings());
-            unitsWriter.Write($"{CurrentUnitButton.ThisUnit.UnitSprite.name}", unitSave);
+            unitsWriter.Write(CurrentUnitButton.ThisUnit.UnitSprite.name, unitSave);
             unitsWriter.Commit();
 
-            UpgradeUnitName.text = $"{CurrentUnitButton.ThisUnit.UnitSprite.name}";
+            UpgradeUnitName.text = CurrentUnitButton.ThisUnit.UnitSprite.name;
             UpgradeUnitLevel.text = "Level " + unitSave.Level.ToString();
             TextDamage.text = unitSave.Damage.ToString();
             TextHeart.text = unitSave.Heart.ToString();
@@ -354,11 +351,11 @@ public class UnitsUpgrade : MonoBehaviour
         }
         else
         {
-             unitSave = unitsReader.Read<UnitSave>($"{CurrentUnitButton.ThisUnit.UnitSprite.name}");
+             unitSave = unitsReader.Read<UnitSave>(CurrentUnitButton.ThisUnit.UnitSprite.name);
         }
 
         UpgradeUnitImage.sprite = CurrentUnitButton.ThisUnit.UnitSprite;
-        UpgradeUnitName.text = $"{CurrentUnitButton.ThisUnit.UnitSprite.name}";
+        UpgradeUnitName.text = CurrentUnitButton.ThisUnit.UnitSprite.name;
         UpgradeUnitLevel.text = "Level " + CurrentUnitButton.ThisUnit.UnitLevel.ToString();
         TextDamage.text = unitSave.Damage.ToString();
         TextHeart.text = unitSave.Heart.ToString();
@@ -459,8 +456,8 @@ public class UnitsUpgrade : MonoBehaviour
         QuickSaveReader unitsReader = QuickSaveReader.Create("Units", SaveSettings.GetSaveSettings());
         QuickSaveWriter unitsWriter = QuickSaveWriter.Create("Units", SaveSettings.GetSaveSettings());
 
-        UnitSave unitSave1 = unitsReader.Read<UnitSave>($"{UnitsButtons[0].ThisUnit.UnitSprite.name}");
-        UnitSave unitSave2 = unitsReader.Read<UnitSave>($"{UnitsButtons[1].ThisUnit.UnitSprite.name}");
+        UnitSave unitSave1 = unitsReader.Read<UnitSave>(UnitsButtons[0].ThisUnit.UnitSprite.name);
+        UnitSave unitSave2 = unitsReader.Read<UnitSave>(UnitsButtons[1].ThisUnit.UnitSprite.name);
 
         UnitsButtons[0].ThisUnit.CurrentCardCount++;
         UnitsButtons[1].ThisUnit.CurrentCardCount++;
@@ -468,8 +465,8 @@ public class UnitsUpgrade : MonoBehaviour
         UnitsButtons[1].SetButtonInfo();
         unitSave1.CardCount = UnitsButtons[0].ThisUnit.CurrentCardCount;
         unitSave2.CardCount = UnitsButtons[1].ThisUnit.CurrentCardCount;
-        unitsWriter.Write($"{UnitsButtons[0].ThisUnit.UnitSprite.name}", unitSave1);
-        unitsWriter.Write($"{UnitsButtons[1].ThisUnit.UnitSprite.name}", unitSave2);
+        unitsWriter.Write(UnitsButtons[0].ThisUnit.UnitSprite.name, unitSave1);
+        unitsWriter.Write(UnitsButtons[1].ThisUnit.UnitSprite.name, unitSave2);
         unitsWriter.Commit();
 
         for (int i = 0; i < SelectedUnitButtons.Length; i++)
