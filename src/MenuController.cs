@@ -95,11 +95,11 @@ public class MenuController : MonoBehaviour
 
     }
 
-    IEnumerator StartReview(PlayReviewInfo _playReviewInfo)
+    IEnumerator StartReview(PlayReviewInfo playReviewInfo)
     {
 
         //asynchronous handle the user interaction flow
-        var launchFlowOperation = reviewManager.LaunchReviewFlow(_playReviewInfo);
+        var launchFlowOperation = reviewManager.LaunchReviewFlow(playReviewInfo);
         yield return launchFlowOperation;
 
         //показывает ошибку в логах, если возникает

@@ -231,20 +231,20 @@ public class UnitsUpgrade : MonoBehaviour
 
         if (isEmpty) return;
 
-        var state = true;
+        var needOpenMenu = true;
 
         // A second click on the same button while the menu is open closes it.
         if (CurrentUnitButton == unitButton && ControllMenu.isOpened)
         {
             ControllMenu.Close();
-            state = false;
+            needOpenMenu = false;
         }
         else
         {
             CurrentUnitButton = unitButton;
         }
 
-        if (state == true) ControllMenu.Open(!isLocked, isLocked, isSelectUnitBut, parent, CurrentUnitButton.Price);
+        if (needOpenMenu == true) ControllMenu.Open(!isLocked, isLocked, isSelectUnitBut, parent, CurrentUnitButton.Price);
     }
 
     /// <summary>
@@ -263,9 +263,9 @@ public class UnitsUpgrade : MonoBehaviour
     /// </summary>
     public void UpgradeButton()
     {
-        var state = CoinsCrystals.TryBuyForCoins(GetPrice(CurrentUnitButton));
+        var isBought = CoinsCrystals.TryBuyForCoins(GetPrice(CurrentUnitButton));
         if (TutorialManager.current.GetIndex() == 9) TutorialManager.current.HidePopUp();
-        if (state)
+        if (isBought)
         {
             QuickSaveReader unitsReader = QuickSaveReader.Create("Units", SaveSettings.GetSaveSettings());
             UnitSave unitSave = unitsReader.Read<UnitSave>(CurrentUnitButton.ThisUnit.UnitSprite.name);
